@@ -9,20 +9,19 @@ namespace SensorsUltrabook
     /// </summary>
     public class GPS : SensorBase
     {
-        public static readonly DependencyProperty XProperty1 =
+        public static readonly DependencyProperty X1Property =
             DependencyProperty.Register("X1", typeof(double), typeof(GPS), new PropertyMetadata((double)0));
 
-        public static readonly DependencyProperty YProperty1 =
+        public static readonly DependencyProperty Y1Property =
             DependencyProperty.Register("Y1", typeof(double), typeof(GPS), new PropertyMetadata((double)0));
 
-        public static readonly DependencyProperty ZProperty1 =
+        public static readonly DependencyProperty Z1Property =
             DependencyProperty.Register("Z1", typeof(double), typeof(GPS), new PropertyMetadata((double)0));
 
-        private Geolocator _geolocator = null;
+        private Geolocator _geolocator;
 
         public GPS()
         {
-            _geolocator = null;
             try
             {
                 // Construction can throw, for example when location access is unavailable; the
@@ -44,20 +43,20 @@ namespace SensorsUltrabook
 
         public double X1
         {
-            get => (double)GetValue(XProperty1);
-            set => SetValue(XProperty1, value);
+            get => (double)GetValue(X1Property);
+            set => SetValue(X1Property, value);
         }
 
         public double Y1
         {
-            get => (double)GetValue(YProperty1);
-            set => SetValue(YProperty1, value);
+            get => (double)GetValue(Y1Property);
+            set => SetValue(Y1Property, value);
         }
 
         public double Z1
         {
-            get => (double)GetValue(ZProperty1);
-            set => SetValue(ZProperty1, value);
+            get => (double)GetValue(Z1Property);
+            set => SetValue(Z1Property, value);
         }
 
         /// <summary>
@@ -68,10 +67,10 @@ namespace SensorsUltrabook
         {
             await Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(delegate
             {
-                Geoposition coordinate = e.Position;
-                X1 = coordinate.Coordinate.Latitude;
-                Y1 = coordinate.Coordinate.Longitude;
-                Z1 = coordinate.Coordinate.Accuracy;
+                Geoposition position = e.Position;
+                X1 = position.Coordinate.Latitude;
+                Y1 = position.Coordinate.Longitude;
+                Z1 = position.Coordinate.Accuracy;
             }));
         }
 
