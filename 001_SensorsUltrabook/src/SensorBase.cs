@@ -11,7 +11,7 @@ namespace SensorsUltrabook
     {
         protected static readonly DependencyProperty ReportIntervalProperty =
             DependencyProperty.Register("ReportInterval", typeof(int), typeof(SensorBase),
-                new PropertyMetadata((int)1, new PropertyChangedCallback(ReportIntervalPropertyPropertyChanged)));
+                new PropertyMetadata(1, new PropertyChangedCallback(ReportIntervalPropertyChanged)));
 
         public int ReportInterval
         {
@@ -23,7 +23,7 @@ namespace SensorsUltrabook
         /// Fires only on a real change, so the default of 1 is never pushed to the hardware unless
         /// set to another value and back.
         /// </summary>
-        private static void ReportIntervalPropertyPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void ReportIntervalPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             // Only SensorBase subclasses register this property, so the cast succeeds for every
             // owner.

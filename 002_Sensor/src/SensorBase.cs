@@ -12,7 +12,7 @@ namespace Sensor
             "ReportInterval",
             typeof(int),
             typeof(SensorBase),
-            new PropertyMetadata(DependencyProperty.UnsetValue, ReportIntervalPropertyPropertyChanged));
+            new PropertyMetadata(DependencyProperty.UnsetValue, ReportIntervalPropertyChanged));
 
         public int ReportInterval
         {
@@ -24,7 +24,7 @@ namespace Sensor
         /// Static callback shared by all subclasses; it routes the change to the instance that
         /// raised it.
         /// </summary>
-        private static void ReportIntervalPropertyPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void ReportIntervalPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var sensor = d as SensorBase;
             sensor.OnReportIntervalChanged(d, e);
