@@ -47,14 +47,14 @@ namespace Sensor
             protected set => SetValue(ZProperty, value);
         }
 
-        private readonly global::Windows.Devices.Sensors.Accelerometer _accelerometer;
+        private readonly Accelerometer _accelerometer;
         /// <summary>
         /// GetDefault returns null when the device has no accelerometer; the control then stays
         /// inert and never raises readings.
         /// </summary>
         public AccelerometerSensor()
         {
-            _accelerometer = Windows.Devices.Sensors.Accelerometer.GetDefault();
+            _accelerometer = Accelerometer.GetDefault();
 
             if (_accelerometer != null)
             {
@@ -72,10 +72,10 @@ namespace Sensor
             {
                 // All three axes come from one reading, so X, Y and Z always match the same
                 // sample.
-                var r = args.Reading;
-                X = r.AccelerationX;
-                Y = r.AccelerationY;
-                Z = r.AccelerationZ;
+                var reading = args.Reading;
+                X = reading.AccelerationX;
+                Y = reading.AccelerationY;
+                Z = reading.AccelerationZ;
             }));
         }
 

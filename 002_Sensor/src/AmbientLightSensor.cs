@@ -22,14 +22,14 @@ namespace Sensor
             protected set => SetValue(IlluminanceProperty, value);
         }
 
-        private readonly global::Windows.Devices.Sensors.LightSensor _lightSensor;
+        private readonly LightSensor _lightSensor;
         /// <summary>
         /// Without a light sensor on the device the field stays null and Illuminance is never
         /// updated.
         /// </summary>
         public AmbientLightSensor()
         {
-            _lightSensor = Windows.Devices.Sensors.LightSensor.GetDefault();
+            _lightSensor = LightSensor.GetDefault();
             if (_lightSensor != null)
             {
                 _lightSensor.ReadingChanged += LightSensorReadingChanged;
@@ -40,12 +40,12 @@ namespace Sensor
         /// Sensor events arrive on a worker thread; setting a dependency property there would fail,
         /// hence the dispatcher hop.
         /// </summary>
-        private async void LightSensorReadingChanged(global::Windows.Devices.Sensors.LightSensor sender, LightSensorReadingChangedEventArgs args)
+        private async void LightSensorReadingChanged(LightSensor sender, LightSensorReadingChangedEventArgs args)
         {
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, new DispatchedHandler(() =>
             {
-                var r = args.Reading;
-                Illuminance = r.IlluminanceInLux;
+                var reading = args.Reading;
+                Illuminance = reading.IlluminanceInLux;
             }));
         }
 

@@ -34,13 +34,13 @@ namespace Sensor
             protected set => SetValue(TrueNorthProperty, value);
         }
 
-        private readonly global::Windows.Devices.Sensors.Compass _compass;
+        private readonly Compass _compass;
         /// <summary>
         /// Compass may be absent; the null check keeps the control usable without one.
         /// </summary>
         public CompassSensor()
         {
-            _compass = Windows.Devices.Sensors.Compass.GetDefault();
+            _compass = Compass.GetDefault();
             if (_compass != null)
             {
                 _compass.ReadingChanged += CompassReadingChanged;
@@ -54,11 +54,11 @@ namespace Sensor
         {
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, new DispatchedHandler(() =>
             {
-                var r = args.Reading;
-                MagneticNorth = r.HeadingMagneticNorth;
+                var reading = args.Reading;
+                MagneticNorth = reading.HeadingMagneticNorth;
                 // A reading may carry no true-north heading; NaN is stored then so the double
                 // property still holds a value that bindings can show as missing.
-                TrueNorth = r.HeadingTrueNorth == null ? Double.NaN : r.HeadingTrueNorth.Value;
+                TrueNorth = reading.HeadingTrueNorth == null ? Double.NaN : reading.HeadingTrueNorth.Value;
             }));
         }
 

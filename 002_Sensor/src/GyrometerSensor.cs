@@ -46,14 +46,14 @@ namespace Sensor
             protected set => SetValue(ZProperty, value);
         }
 
-        private readonly global::Windows.Devices.Sensors.Gyrometer _gyrometer;
+        private readonly Gyrometer _gyrometer;
         /// <summary>
         /// GetDefault yields null when the device has no gyrometer, and then no handler is
         /// attached.
         /// </summary>
         public GyrometerSensor()
         {
-            _gyrometer = Windows.Devices.Sensors.Gyrometer.GetDefault();
+            _gyrometer = Gyrometer.GetDefault();
 
             if (_gyrometer != null)
             {
@@ -71,10 +71,10 @@ namespace Sensor
             {
                 // The three axes are copied together from one reading so they describe the same
                 // sample.
-                var r = args.Reading;
-                X = r.AngularVelocityX;
-                Y = r.AngularVelocityY;
-                Z = r.AngularVelocityZ;
+                var reading = args.Reading;
+                X = reading.AngularVelocityX;
+                Y = reading.AngularVelocityY;
+                Z = reading.AngularVelocityZ;
             }));
         }
 
