@@ -43,8 +43,7 @@ namespace SensorsUltrabook
         {
             await Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(delegate
             {
-                LightSensorReading reading = args.Reading;
-                Illuminance = reading.IlluminanceInLux;
+                Illuminance = args.Reading.IlluminanceInLux;
             }));
         }
 

@@ -44,8 +44,7 @@ namespace Sensor
         {
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, new DispatchedHandler(() =>
             {
-                var reading = args.Reading;
-                Illuminance = reading.IlluminanceInLux;
+                Illuminance = args.Reading.IlluminanceInLux;
             }));
         }
 
